@@ -45,6 +45,7 @@ namespace UnityEngine {
 	
 	public struct Vector3 {
 		public static readonly Vector3 zero = new Vector3( 0.0f, 0.0f, 0.0f );
+		public static readonly Vector3 forward = new Vector3( 0.0f, 0.0f, 1.0f );
 		
 		public float x;
 		public float y;
@@ -58,6 +59,10 @@ namespace UnityEngine {
 		
 		public static Vector3 operator -( Vector3 lA, Vector3 lB ) {
 			return new Vector3( lA.x - lB.x, lA.y - lB.y, lA.z - lB.z );
+		}
+		
+		public static Vector3 Lerp( Vector3 lA, Vector3 lB, float lT ) {
+			return new Vector3( Mathf.Lerp( lA.x, lB.x, lT ), Mathf.Lerp( lA.y, lB.y, lT ), Mathf.Lerp( lA.z, lB.z, lT ) );
 		}
 	}
 	
@@ -169,10 +174,19 @@ namespace UnityEngine {
 	}
 	
 	public class Collider {
-		public GameObject gameObject;
+		public GameObject gameObject = new GameObject();
 	}
 	
 	public struct RaycastHit {
 		public Collider collider;
+	}
+	
+	// the physics world: the host places what a cast hits this frame
+	public static class Physics {
+		public static RaycastHit[] hits = new RaycastHit[0];
+		
+		public static RaycastHit[] SphereCastAll( Vector3 lOrigin, float lRadius, Vector3 lDirection, float lMaxDistance ) {
+			return hits;
+		}
 	}
 }

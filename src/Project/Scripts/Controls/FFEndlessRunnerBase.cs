@@ -272,7 +272,7 @@ public abstract class FFEndlessRunnerBase<V> :  SingletonMonoBehaviour<V>
 			
 			
 			if( m_BufferedTap && ControlsTap() ){
-				m_BufferedDoubleTap = false;
+				m_BufferedTap = false;
 			}
 			
 			if( m_BufferedDoubleTap && ControlsDoubleTap() ){
