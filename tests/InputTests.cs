@@ -28,12 +28,19 @@ public class InputTests : SceneTest {
 	}
 	
 	[Fact]
-	public void OnAPortrait4To3ScreenTheSwipeDeltaIsThe4To3One() {
+	public void TheSwipeDeltaFollowsTheScreensAspectInEitherOrientation() {
 		m_Swipe.m_SwipeDelta_4_3 = 0.2f;
 		Screen.width = 768;
 		Screen.height = 1024;
 		m_Swipe.Start();
 		Frames( "mouse 500 500", "mouse 600 530" );
+		Assert.Equal( new[] { InputController.State.Up }, m_Example.Activated() );
+		Screen.width = 1920;
+		Screen.height = 1080;
+		m_Swipe.m_SwipeDelta_16_9 = 0.2f;
+		m_Swipe.m_SwipeDelta_4_3 = 0.6f;
+		m_Swipe.Start();
+		Frames( "release 600 530", "mouse 500 500", "mouse 600 530" );
 		Assert.Equal( new[] { InputController.State.Up }, m_Example.Activated() );
 	}
 	

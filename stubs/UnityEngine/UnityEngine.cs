@@ -93,6 +93,14 @@ namespace UnityEngine {
 		public static float Min( float lA, float lB ) {
 			return lA < lB ? lA : lB;
 		}
+		
+		public static int Max( int lA, int lB ) {
+			return lA > lB ? lA : lB;
+		}
+		
+		public static int Min( int lA, int lB ) {
+			return lA < lB ? lA : lB;
+		}
 	}
 	
 	public struct Keyframe {
