@@ -86,14 +86,6 @@ namespace UnityEngine {
 			return Clamp01( (lValue - lA) / (lB - lA) );
 		}
 		
-		public static float Max( float lA, float lB ) {
-			return lA > lB ? lA : lB;
-		}
-		
-		public static float Min( float lA, float lB ) {
-			return lA < lB ? lA : lB;
-		}
-		
 		public static int Max( int lA, int lB ) {
 			return lA > lB ? lA : lB;
 		}
