@@ -25,7 +25,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 
 	
 	bool m_IsDown;
-	Vector3 m_NspDownAt;
+	Vector3 m_DownAt;
 	float m_SwipeMinDist = 40f;
 	
 	bool m_Detected;
@@ -219,7 +219,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 						
 						m_InputController.SetState(InputController.State.Tap, true);
 						
-						InputController.m_TapPosition = m_NspDownAt;
+						InputController.m_TapPosition = m_DownAt;
 						
 						
 						
@@ -247,7 +247,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 	
 	private void StartPoint(Vector3 position) {
 		m_IsDown = true;
-		m_NspDownAt = position;
+		m_DownAt = position;
 		
 		if ( m_Debug_StartCallback != null ) {
 			m_Debug_StartCallback(position);
@@ -256,11 +256,11 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 	
 	private bool ProcessPoint(Vector3 position) {
 		
-		float dist = Vector2.Distance((Vector2)position, (Vector2)m_NspDownAt);
+		float dist = Vector2.Distance((Vector2)position, (Vector2)m_DownAt);
 		
 		if(dist > m_SwipeMinDist){
 
-			Vector2 dir = position - m_NspDownAt;
+			Vector2 dir = position - m_DownAt;
 			dir.Normalize();
 			
 			if(dir.x < 0.0f && (dir.y >= -m_Aspect && dir.y <= m_Aspect ) ) {
@@ -294,12 +294,12 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 	
 	private bool ProcessPointSquare(Vector3 position) {
 		
-		float dist = Vector2.Distance((Vector2)position, (Vector2)m_NspDownAt);
+		float dist = Vector2.Distance((Vector2)position, (Vector2)m_DownAt);
 		
 		if(dist > m_SwipeMinDist * 2.0f){
 
 			
-			Vector2 dir = position - m_NspDownAt;
+			Vector2 dir = position - m_DownAt;
 			dir.Normalize();
 			
 			float swipeMargin = 0.25f ;
@@ -341,7 +341,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 		m_InputController.Reset();
 		m_Detected = false;
 		m_IsDown = false;
-		m_NspDownAt = Vector3.zero;
+		m_DownAt = Vector3.zero;
 		m_TapTime = 0.0f;
 	}
 }
