@@ -35,8 +35,7 @@ public class InputController {
 	
 	public bool WasActivated(State state) {
 		int s = (int)state;
-		bool v = states[s] && !statesLast[s];
-		return v;
+		return states[s] && !statesLast[s];
 	}
 	
 	public void SetState(State state, bool active) {

@@ -256,7 +256,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 	
 	private bool ProcessPoint(Vector3 position) {
 		
-		float dist = Vector2.Distance((Vector2)position, (Vector2)m_DownAt);
+		float dist = Vector2.Distance(position, m_DownAt);
 		
 		if(dist > m_SwipeMinDist){
 
@@ -294,7 +294,7 @@ public class SwipeInterpreter : SingletonMonoBehaviour<SwipeInterpreter> {
 	
 	private bool ProcessPointSquare(Vector3 position) {
 		
-		float dist = Vector2.Distance((Vector2)position, (Vector2)m_DownAt);
+		float dist = Vector2.Distance(position, m_DownAt);
 		
 		if(dist > m_SwipeMinDist * 2.0f){
 
