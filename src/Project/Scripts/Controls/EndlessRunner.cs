@@ -14,7 +14,7 @@ public class EndlessRunner : FFEndlessRunnerBase<EndlessRunner>
 		
 		ResetVelocity();
 		
-		SingletonMonoBehaviour<SwipeInterpreter>.Instance.SwipeActive = true;
+		SwipeInterpreter.Instance.SwipeActive = true;
 	}
 	
 	

@@ -198,7 +198,7 @@ public abstract class FFEndlessRunnerBase<V> :  SingletonMonoBehaviour<V>
 	
 	// Init
 	public virtual void Start() {
-		m_InputController = SingletonMonoBehaviour<SwipeInterpreter>.Instance.InputController;
+		m_InputController = SwipeInterpreter.Instance.InputController;
 		
 		m_GravityScale = m_Gravity * m_Mass;
 		
@@ -337,7 +337,7 @@ public abstract class FFEndlessRunnerBase<V> :  SingletonMonoBehaviour<V>
 	
 	public virtual void ClearControlStates() {
 		
-		SingletonMonoBehaviour<SwipeInterpreter>.Instance.Reset();
+		SwipeInterpreter.Instance.Reset();
 		
 		m_BufferedJumping = false;
 		m_BufferedDucking = false;
